@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Editor data asset holding a title, icon and text sections.
+/// </summary>
+public class Readme : ScriptableObject
+{
+    public Texture2D icon;
+    public string title;
+    public Section[] sections;
+    public bool loadedLayout;
+
+    [System.Serializable]
+
+    public class Section
+    {
+        public string heading, text, linkText, url;
+    }
+}
