@@ -41,11 +41,21 @@ public enum minusPointType
 {
     statue,
     trashInDrawers,
-    clothesInTrash
+    clothesInTrash,
+    servo
 }
 
 public enum mode
 {
     topdown,
     cctv
+}
+
+/// <summary>
+/// Physics layers the triggers filter by.
+/// </summary>
+public enum Layers
+{
+    Attachable = 8,
+    RobotAttach = 9
 }
