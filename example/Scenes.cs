@@ -179,7 +179,7 @@ public static class Scenes
         bed.scoreValue = 5;
         bed._renderer = bed.gameObject.AddComponent<SkinnedMeshRenderer>();
 
-        Chest drawer = Thing<Chest>("Drawer1", room, -2, 1.5f, (int)Layers.Attachable);
+        Chest drawer = Thing<Chest>("Drawer1", room, -1, 1.5f, (int)Layers.Attachable);
         drawer.speed = 50;
         drawer.scoreValue = 3;
         drawer._renderer = drawer.gameObject.AddComponent<SkinnedMeshRenderer>();

@@ -340,9 +340,10 @@ namespace UnityEngine
         internal MonoBehaviour owner;
         internal IEnumerator routine;
         int frame;
-        float until;
+        double until;
 
-        internal bool Ready => frame < Engine.frameCount && Time.time >= until;
+        // A frame that lands on the deadline, give or take rounding, counts.
+        internal bool Ready => frame < Engine.frameCount && Engine.time >= until - 1e-6;
 
         internal void Resume()
         {
@@ -352,7 +353,7 @@ namespace UnityEngine
                 return;
             }
             frame = Engine.frameCount;
-            until = routine.Current is WaitForSeconds wait ? Time.time + wait.seconds : 0;
+            until = routine.Current is WaitForSeconds wait ? Engine.time + wait.seconds : 0;
         }
     }
 
@@ -365,8 +366,8 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float time { get; internal set; }
-        public static float unscaledTime { get; internal set; }
+        public static float time => (float)Engine.time;
+        public static float unscaledTime => (float)Engine.unscaledTime;
         public static float timeScale = 1;
     }
 
@@ -389,6 +390,7 @@ namespace UnityEngine
         internal static bool building;
         internal static int frameCount;
         internal static int sceneToLoad = -1;
+        internal static double time, unscaledTime;
 
         public static bool Quit { get; internal set; }
         public static IReadOnlyList<GameObject> Objects => objects;
@@ -420,9 +422,9 @@ namespace UnityEngine
         public static void Frame(float seconds = 0.02f)
         {
             frameCount++;
-            Time.unscaledTime += seconds;
+            unscaledTime += seconds;
             Time.deltaTime = seconds * Time.timeScale;
-            Time.time += Time.deltaTime;
+            time += Time.deltaTime;
 
             pressed.Clear();
             List<(string key, bool down)> queued = keys.ToList();

@@ -71,7 +71,7 @@ namespace UnityEngine
         /// Euler angles in [0, 360).
         /// </summary>
         public Vector3 eulerAngles => new Vector3(
-            Degrees(Math.Asin(Math.Clamp(2 * (w * x - y * z), -1, 1))),
+            Degrees(Math.Atan2(2 * (w * x - y * z), Math.Sqrt(Math.Pow(2 * (w * z + x * y), 2) + Math.Pow(1 - 2 * (x * x + z * z), 2)))),
             Degrees(Math.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y))),
             Degrees(Math.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z))));
 
