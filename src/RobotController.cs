@@ -223,10 +223,10 @@ public class RobotController : MonoBehaviour
     }
 
     public void AttachArms(Attachable attachable){
-        // Attach runs before the attached check, so a robot already holding something still marks
-        // the new target as attached to it.
-        if(!attachable.Attach(this)) return;
+        // The attached check runs before Attach, so a robot already holding something leaves the
+        // new target unmarked.
         if(attached) return;
+        if(!attachable.Attach(this)) return;
         attached = true;
         attachedTo = attachable;
 

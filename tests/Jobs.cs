@@ -164,8 +164,10 @@ public class Jobs
         Assert.Contains("shoot", animator.triggers);
         Run("send Robot1 Toggle 1", "touch Arm1 Bed1");
         Assert.True(animator.bools["hit"]);
-        Run("wait 3");
+        // Holding the bed, the arm passes the drawer: one target at a time.
+        Run("touch Arm1 Drawer1", "wait 3");
         Assert.Contains("stop", animator.triggers);
+        Assert.False(Tally.plusPoints.ContainsKey(plusPointType.drawer));
         Assert.Equal((1, 5), Tally.plusPoints[plusPointType.bed]);
         Assert.Equal(3, DungeonMaster.instance.score);
         Assert.Equal("+5", Particle.text);
