@@ -98,8 +98,8 @@ public static class Scenes
             robots.robots.Add(robot);
             robots.lights.Add(Obj("Light" + n, room, y: 3).AddComponent<Light>());
             Exit(n, room, robot);
+            if(n == 1) Things(room);
         }
-        Things(Host.Find("Room1").transform);
     }
 
     static CameraSwitcher Rig(int n, Transform room)

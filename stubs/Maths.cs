@@ -78,7 +78,8 @@ namespace UnityEngine
         static Quaternion Axis(Vector3 axis, float degrees)
         {
             double half = degrees * Math.PI / 360;
-            return new Quaternion(axis.x * (float)Math.Sin(half), axis.y * (float)Math.Sin(half), axis.z * (float)Math.Sin(half), (float)Math.Cos(half));
+            float sin = (float)Math.Sin(half);
+            return new Quaternion(axis.x * sin, axis.y * sin, axis.z * sin, (float)Math.Cos(half));
         }
 
         static float Degrees(double radians)
