@@ -16,9 +16,9 @@ public class JuliusController : MonoBehaviour
     void Awake()
     {
         int count = _renderer.sharedMesh.blendShapeCount;
-        // The max of the int Range is exclusive, so the last blend shape is never picked; a count
-        // of 1 or less always gives index 0.
-        int index = Random.Range(0, count - 1);
+        // The max of the int Range is exclusive, so any blend shape may be picked; a count of 1 or
+        // less always gives index 0.
+        int index = Random.Range(0, count);
         // Clears shape 0 before one shape is set to full, so at most one shape is visible.
         _renderer.SetBlendShapeWeight(0, 0);
         _renderer.SetBlendShapeWeight(index, 100);

@@ -35,11 +35,11 @@ public class PointParticle : MonoBehaviour
         timer += Time.deltaTime;
         
         // Fading starts after two thirds of the lifetime; with timeToLive 2 that is at about 1.33
-        // s, and alpha drops by one per 1.33 s, reaching zero as the object is destroyed.
+        // s, and alpha drops by one per 0.67 s, reaching zero as the object is destroyed.
         if (timer > timeToLive/1.5)
         {
             var color = pointText.color;
-            color.a -= (Time.deltaTime/(timeToLive/1.5f));
+            color.a -= (Time.deltaTime/(timeToLive/3f));
             pointText.color = color;   
         }
         

@@ -13,6 +13,8 @@ public class Puddle : MonoBehaviour
     public AudioSource slurpSource;
 
     public void CleanPuddle(){
+        // Destroy waits for the end of the frame, so a finished puddle ignores further mopping.
+        if(status <= 0) return;
         // With status 1 and speed 1 it takes 100 seconds of mopping; the model shrinks at a fifth
         // of that rate.
         status -= (speed / 100) * Time.deltaTime;
@@ -26,7 +28,7 @@ public class Puddle : MonoBehaviour
                 collide.roomScoreCounter.AddPoints(plusPointType.pod, score);
             DungeonMaster.instance.AddScore(score);
             UiManager.instance.SpawnPointParticle(score,transform.position);
-            // Destroyed at once, so the points cannot be added again.
+            // Destroyed at the end of the frame, hence the check at the top.
             Destroy(gameObject);
         }
     }

@@ -38,14 +38,14 @@ public class StoragePlace : MonoBehaviour
             DungeonMaster.instance.AddScore(-disposedItem.scoreValue*2);
             if(disposedItem.type == ItemType.clothes)
             {
-                // The room tally records only a single negative value, not the doubled one.
-                roomsScoreCounter.SubstractPoints(minusPointType.clothesInTrash, -disposedItem.scoreValue);
+                // The room tally records the doubled value, as the level score takes it.
+                roomsScoreCounter.SubstractPoints(minusPointType.clothesInTrash, -disposedItem.scoreValue*2);
             }
             else
             {
-                roomsScoreCounter.SubstractPoints(minusPointType.trashInDrawers, -disposedItem.scoreValue);
+                roomsScoreCounter.SubstractPoints(minusPointType.trashInDrawers, -disposedItem.scoreValue*2);
             }
-            UiManager.instance.SpawnPointParticle(-disposedItem.scoreValue, transform.position);
+            UiManager.instance.SpawnPointParticle(-disposedItem.scoreValue*2, transform.position);
         }
         // The item is destroyed in both cases.
         Destroy(disposedItem.gameObject);

@@ -220,7 +220,7 @@ public class Jobs
     }
 
     [Fact]
-    public void A_right_drop_scores_its_value_and_a_wrong_one_costs_twice_while_the_tally_records_one()
+    public void A_right_drop_scores_its_value_and_a_wrong_one_costs_twice_in_score_tally_and_particle()
     {
         Load(1);
         Run("touch Robot1 Laundry1", "leave Robot1 Laundry1");
@@ -236,8 +236,8 @@ public class Jobs
         Run("touch Grab1 Can1", "touch Robot1 Laundry1");
         Assert.Null(Find("Can1"));
         Assert.Equal(-2, DungeonMaster.instance.score);
-        Assert.Equal((1, -1), Tally.minusPoints[minusPointType.trashInDrawers]);
-        Assert.Equal("-1", Particle.text);
+        Assert.Equal((1, -2), Tally.minusPoints[minusPointType.trashInDrawers]);
+        Assert.Equal("-2", Particle.text);
         Assert.Equal(Color.red, Particle.color);
     }
 
