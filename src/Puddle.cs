@@ -34,12 +34,12 @@ public class Puddle : MonoBehaviour
     }
 
     public void OnTriggerEnter(Collider other){
-        // Slurp sound plays only for objects on layer 9.
-        if(other.gameObject.layer == 9)
+        // Slurp sound plays only for objects on the robot attach layer.
+        if(other.gameObject.layer == (int) Layers.RobotAttach)
             slurpSource.Play();
     }
     public void OnTriggerExit(Collider other){
-        if(other.gameObject.layer == 9)
+        if(other.gameObject.layer == (int) Layers.RobotAttach)
             slurpSource.Stop();
     }
 }
