@@ -7,7 +7,6 @@ public class DungeonMaster : MonoBehaviour
 {
     public static DungeonMaster instance;
     public int score;
-    int tmp = 0;
 
     public void Awake()
     {
@@ -23,8 +22,7 @@ public class DungeonMaster : MonoBehaviour
 
         // Charges two points per earlier level when the level starts, e.g. nextSceneIndex 4 costs
         // 6.
-        tmp = (LevelManager.instance.nextSceneIndex - 1)*2;
-        score = score - tmp;
+        score -= (LevelManager.instance.nextSceneIndex - 1)*2;
         UiManager.instance.SetTotalScore(Progress.GetScore()+score);
         // The shown total is saved score plus this level's score, which may be negative.
         UiManager.instance.startScore = Progress.GetScore() + score;
