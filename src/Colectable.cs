@@ -17,8 +17,8 @@ public class Colectable : MonoBehaviour
 
         Debug.Log(other.gameObject.name);
         // Assumes the attach collider sits under a RobotController, otherwise this is null.
-        RobotController rb = other.GetComponentInParent<RobotController>();
-        isCollected = rb.TryToPickUp(this);
+        RobotController robot = other.GetComponentInParent<RobotController>();
+        isCollected = robot.TryToPickUp(this);
         if(isCollected)
         {
             transform.localPosition = Vector3.zero;

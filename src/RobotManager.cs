@@ -18,13 +18,13 @@ public class RobotManager : MonoBehaviour
         controls.Player.Switch.performed += ctx => ToggleRobot(ctx.control.ToString());
     }
 
-    void ToggleRobot(string index)
+    void ToggleRobot(string controlName)
     {
         if(canToggle)
         {
             // Reads the last character of the control name as a digit, e.g. "1" is 49 in char code
             // and gives index 0; other characters give indexes that may be out of range.
-            int i = index[index.Length-1] - 49;
+            int i = controlName[controlName.Length-1] - 49;
             // Negative indexes are not checked here.
             if(i < robots.Count)
             {
