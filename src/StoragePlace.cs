@@ -35,17 +35,18 @@ public class StoragePlace : MonoBehaviour
         else
         {
             // A wrong drop costs twice the item's value, e.g. 3 becomes -6 on the level score.
-            DungeonMaster.instance.AddScore(-disposedItem.scoreValue*2);
+            int penalty = -disposedItem.scoreValue*2;
+            DungeonMaster.instance.AddScore(penalty);
             if(disposedItem.type == ItemType.clothes)
             {
                 // The room tally records the doubled value, as the level score takes it.
-                roomsScoreCounter.SubstractPoints(minusPointType.clothesInTrash, -disposedItem.scoreValue*2);
+                roomsScoreCounter.SubstractPoints(minusPointType.clothesInTrash, penalty);
             }
             else
             {
-                roomsScoreCounter.SubstractPoints(minusPointType.trashInDrawers, -disposedItem.scoreValue*2);
+                roomsScoreCounter.SubstractPoints(minusPointType.trashInDrawers, penalty);
             }
-            UiManager.instance.SpawnPointParticle(-disposedItem.scoreValue*2, transform.position);
+            UiManager.instance.SpawnPointParticle(penalty, transform.position);
         }
         // The item is destroyed in both cases.
         Destroy(disposedItem.gameObject);
